@@ -1,0 +1,35 @@
+using Google.Protobuf;
+using NovelGeneralCreatorNS;
+using NovelGeneralActivity;
+using NovelSPECTScanGeneralControl;
+using NovelSPECTAcqDefine;
+using NovelUILib;
+
+namespace NovelSPECTScanTestActivityNS
+{
+	public class NovelGFCreator : INovelGeneralCreator
+	{
+        public string[] GFClassList
+        {
+            get { return SupportClassNames; }
+            set { }
+        }
+
+        string[] SupportClassNames = new string[]{
+            "NovelSPECTScanTestActivity"
+        };
+
+		public object CreateObject(string strClassName)
+		{
+            object guiFactory = null;
+            switch (strClassName)
+            {
+                case "NovelSPECTScanTestActivity":
+                    NovelGeneralActivity.NovelGeneralActivity oNovelSPECTScanPreActivity = new NovelSPECTScanTestActivity();
+                    guiFactory = oNovelSPECTScanPreActivity;
+                    break;
+            }
+            return guiFactory;
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using NovelGeneralCreatorNS;
+using NovelSPECTScanTestActivityNS;
+
+namespace NovelGeneralFactoryNS
+{
+    public class DllMain
+    {
+        public INovelGeneralCreator CreateGFCreator()
+        {
+            NovelGFCreator guiFactory = new NovelGFCreator();
+            return guiFactory;
+        }
+    }
+}
