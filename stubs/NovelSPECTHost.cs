@@ -199,9 +199,16 @@ namespace NovelSPECTScanGeneralControl
         public float ScanProgress { get; private set; }
         public int RemainingSeconds { get; private set; }
         public Dictionary<int, ulong[]> DetectorEnergyCurves { get; } = new Dictionary<int, ulong[]>();
+        // What the console would send to the device when the scan starts.
+        public NmScanEntireProtoParam AcqParam { get; private set; }
 
         public virtual void OnSPECTScanCommand(string strCommand, object data)
         {
+            NmScanEntireProtoParam acqParam = new NmScanEntireProtoParam();
+            if (strCommand == "StartScan" && GenerateAcqParam(ref acqParam))
+            {
+                AcqParam = acqParam;
+            }
         }
 
         protected abstract bool GenerateAcqParam(ref NmScanEntireProtoParam acqParam);
