@@ -157,6 +157,11 @@ namespace NovelSPECTScanGeneralControl
             RealTimeImages[index] = instance;
         }
 
+        public void UpdateRealTimeImage(ushort[] pixels, int width, int height, double[] spacing, int index)
+        {
+            UpdateRealTimeImage(new NovelInstance() { Pixels = pixels, Width = width, Height = height, Spacing = spacing }, index);
+        }
+
         public void AddCompletedImage(NovelInstance instance, int index)
         {
             if (!CompletedImages.ContainsKey(index))

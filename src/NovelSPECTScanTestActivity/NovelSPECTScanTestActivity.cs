@@ -138,6 +138,32 @@ namespace NovelSPECTScanTestActivityNS
                         }
                     }
                     break;
+                case "RandomRealTimeImage1":
+                    {
+                        ushort width = 256;
+                        ushort height = 256;
+                        ushort[] pixels = new ushort[width * height];
+                        Random random = new Random(DateTime.Now.Millisecond);
+                        for (int i = 0; i < width * height; i++)
+                        {
+                            pixels[i] = (ushort)random.Next(2000);
+                        }
+                        _SPECTScanWidget.GetSPECTScanImagePanel("Tc99m140.5").UpdateRealTimeImage(pixels, width, height, new double[] { 3, 3 }, 0);
+                    }
+                    break;
+                case "RandomRealTimeImage2":
+                    {
+                        ushort width = 256;
+                        ushort height = 256;
+                        ushort[] pixels = new ushort[width * height];
+                        Random random = new Random(DateTime.Now.Millisecond);
+                        for (int i = 0; i < width * height; i++)
+                        {
+                            pixels[i] = (ushort)random.Next(2000);
+                        }
+                        _SPECTScanWidget.GetSPECTScanImagePanel("Tc99m140.5").UpdateRealTimeImage(pixels, width, height, new double[] { 3, 3 }, 1);
+                    }
+                    break;
                 case "AddCompletedImage1":
                     {
                         Microsoft.Win32.OpenFileDialog ofd = new Microsoft.Win32.OpenFileDialog();
