@@ -7,8 +7,7 @@ namespace NovelGeneralFactoryNS
     {
         public INovelGeneralCreator CreateGFCreator()
         {
-            NovelGFCreator guiFactory = new NovelGFCreator();
-            return guiFactory;
+            return new NovelGFCreator();
         }
     }
 }

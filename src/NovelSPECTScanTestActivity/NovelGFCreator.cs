@@ -25,8 +25,7 @@ namespace NovelSPECTScanTestActivityNS
             switch (strClassName)
             {
                 case "NovelSPECTScanTestActivity":
-                    NovelGeneralActivity.NovelGeneralActivity oNovelSPECTScanPreActivity = new NovelSPECTScanTestActivity();
-                    guiFactory = oNovelSPECTScanPreActivity;
+                    guiFactory = new NovelSPECTScanTestActivity();
                     break;
             }
             return guiFactory;
