@@ -21,14 +21,14 @@ namespace NovelSPECTScanTestActivityNS
 
 		public object CreateObject(string strClassName)
 		{
-            object guiFactory = null;
+            object createdObject = null;
             switch (strClassName)
             {
                 case "NovelSPECTScanTestActivity":
-                    guiFactory = new NovelSPECTScanTestActivity();
+                    createdObject = new NovelSPECTScanTestActivity();
                     break;
             }
-            return guiFactory;
+            return createdObject;
 		}
 	}
 }
